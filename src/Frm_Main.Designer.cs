@@ -242,6 +242,7 @@ namespace GPS_Viewer
             this.menu_rom_upgrade.Name = "menu_rom_upgrade";
             this.menu_rom_upgrade.Size = new System.Drawing.Size(196, 22);
             this.menu_rom_upgrade.Text = "ROM Upgrade";
+            this.menu_rom_upgrade.Click += new System.EventHandler(this.btn_upgrade_Click);
             // 
             // menu_command
             // 

@@ -98,7 +98,7 @@ namespace GPS_Viewer
         void frm_nmea_save_ModeChanged(object sender, NMEAControlEventArgs e)
         {
             // Switching to record re-enables the live controls. Both modes clear the display.
-            if (e.mode == NMEA_CONTROL_MODE.RECORD)
+            if (e.mode == NMEA_CONTROL_MODE.SAVE)
             {
                 panel_device.Enabled = true;
                 panel_command.Enabled = true;

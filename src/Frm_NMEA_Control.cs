@@ -85,7 +85,7 @@ namespace GPS_Viewer
                 // The cast holds because _player is only created as NMEA_Saver while mode is SAVE,
                 // and any mode change first clears _player in init_parameter.
                 NMEA_Saver saver = (NMEA_Saver)_player;
-                if (saver.state == NMEA_PLAY_STATE.GO)
+                if (saver.state == NMEA_PLAYER_STATE.GO)
                 {
                     saver.save(nmea);
                     lbl_size.Text = saver.ToString();

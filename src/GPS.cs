@@ -267,7 +267,7 @@ namespace GPS_Viewer {
         /// is neither CSR nor ST.
         /// </summary>
         GPS_RESPONSE cmd_cold_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR) {
+            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 //csr
                 string CSR_COLD_CMD = "$PSRF104,0,0,0,75000,0,0,12,4"; //Send Command for COLD start
                 byte[] pkt = this.cmd_package(CSR_COLD_CMD);
@@ -286,7 +286,7 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_hot_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR) {
+            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 //csr
                 string CSR_HOT_CMD = "$PSRF104,0,0,0,75000,0,0,12,1"; //Send Command for HOT start
                 byte[] pkt = this.cmd_package(CSR_HOT_CMD);
@@ -303,7 +303,7 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_warm_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR) {
+            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 string CSR_WARM_CMD = "$PSRF104,0,0,0,75000,0,0,12,2"; //Send Command for WARM start
                 byte[] pkt = this.cmd_package(CSR_WARM_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
@@ -318,7 +318,7 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_factory_reset() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR) {
+            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 string CSR_WARM_CMD = "$PSRF104,0,0,0,75000,0,0,12,8"; //Send Command for factory reset
                 byte[] pkt = this.cmd_package(CSR_WARM_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);

@@ -97,6 +97,8 @@ namespace GPS_Viewer
     {
         NMEA = 0,
         OSP = 1,
+        BIN_ACK_NACK = 2,
+        BIN_RAW = 3,
     }
 
     public struct RECT

@@ -41,11 +41,14 @@ namespace GPS_Viewer
         }
 
         /// <summary>
-        /// Each call starts a new thread; speed must be nonzero because it divides 1000.
+        /// Starts a replay thread unless one is still running, which then resumes at the speed it
+        /// started with; speed must be nonzero because it divides 1000.
         /// </summary>
         public void Go(int speed)
         {
             _state = NMEA_PLAYER_STATE.GO;
+            if (nmea_thread != null && nmea_thread.IsAlive)
+                return;
             _speed = speed;
             nmea_thread = new Thread(nmea_parse_thread);
             nmea_thread.Start();

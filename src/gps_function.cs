@@ -546,7 +546,7 @@ namespace GPS_Viewer {
             delta[1] = p2_xyz_p.y - p1_xyz_p.y;
             delta[2] = p2_xyz_p.z - p1_xyz_p.z;
 
-            COO_calculate_enu_tm(_lla1.lat, _lla1.lon, tm);
+            COO_calculate_enu_tm(_lla1.lat * D2R, _lla1.lon * D2R, tm);
             COO_linear_transform(tm, ref delta, ref enu);
 
             // The up component, enu[2], is left out.

@@ -4,10 +4,6 @@ using System.Globalization;
 
 namespace GPS_Viewer
 {
-    public delegate void UpdateNMEAEventHandler(object sender, GPSNMEAEventArgs e);
-    public delegate void UpdateSatellitesEventHandler(object sender, GPSSatellitesEventArgs e);
-    public delegate void UpdatePositionEventHandler(object sender, GPSLocationEventArgs e);
-
     /// <summary>
     /// Decodes standard sentences into one shared location and two satellite lists, raising events
     /// as each sentence arrives. The parse methods update the location they are given in place, so
