@@ -41,8 +41,9 @@ namespace GPS_Viewer
                 FileStream file = File.Open(_path, FileMode.Append, FileAccess.Write);
                 StreamWriter txt = new StreamWriter(file);
                 txt.Write(nmea.ToString());
-                // The length is read from the stream opened for append, so it counts the whole
-                // file and not just this sentence.
+                txt.Flush();
+                // The length is read from the stream opened for append, once the sentence is
+                // flushed to it, so it counts the whole file and not just this sentence.
                 _length = txt.BaseStream.Length;
                 txt.Close();
 

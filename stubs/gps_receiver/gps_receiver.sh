@@ -12,20 +12,20 @@ log=$(realpath "${3:-gps_receiver.log}")
 
 if [ "${GPS_RECEIVER_FEED:-}" = 1 ]; then
     # Run by socat: stdin is what the program sends, stdout goes to the program.
-    cat <&0 >> "$log" &
+    cat <&0 >> "$log" 2>/dev/null &
     while true; do
         while IFS= read -r line || [ -n "$line" ]; do
             line=${line%$'\r'}
-            printf '%s\r\n' "$line"
+            printf '%s\r\n' "$line" 2>/dev/null || exit
             case $line in '$GPRMC'*) sleep 1 ;; esac
-        done < "$file"
+        done < "$file" || exit
     done
 fi
 
 : >> "$log"
-rm -f "$port"
 GPS_RECEIVER_FEED=1 socat pty,link="$port",raw,echo=0 SYSTEM:"exec '$here/gps_receiver.sh' '$file' '$port' '$log'" &
-trap 'kill $! 2>/dev/null' EXIT
+trap 'kill $! 2>/dev/null; rm -f "$port"' EXIT
+trap exit INT TERM HUP
 while [ ! -e "$port" ]; do sleep 0.1; done
 # Holding the port open keeps socat from ending the feed each time the program closes it.
 exec 3<>"$port"
