@@ -80,7 +80,7 @@ namespace GPS_Viewer
             this.MinimizeBox = false;
             this.Name = "Frm_About";
             this.ShowInTaskbar = false;
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "About";
             this.ResumeLayout(false);
         }

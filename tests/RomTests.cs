@@ -22,6 +22,7 @@ namespace GPS_Viewer.Tests
         public void rom_off()
         {
             global.SWCFG_ROM_UPGRADE = false;
+            File.Delete(CONFIG);
         }
 
         static void use_rom(ROM_PROTOCOL protocol, int new_baudrate, string patch)
