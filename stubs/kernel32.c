@@ -70,6 +70,7 @@ int SetCommTimeouts(int h, COMMTIMEOUTS *t) { return valid(h); }
 /* Reads "baud=4800 parity=N data=8 stop=1" into the DCB. */
 int BuildCommDCB(const char *def, DCB *dcb)
 {
+    static const char parities[] = "NOEMS";
     int baud = 0, data = 8;
     char parity = 'N';
     float stop = 1;
@@ -86,7 +87,7 @@ int BuildCommDCB(const char *def, DCB *dcb)
     dcb->BaudRate = baud;
     dcb->fBinary = 1;
     dcb->ByteSize = (uint8_t)data;
-    dcb->Parity = (uint8_t)(strchr("NOEMS", parity) ? strchr("NOEMS", parity) - "NOEMS" : 0);
+    dcb->Parity = (uint8_t)(strchr(parities, parity) ? strchr(parities, parity) - parities : 0);
     dcb->StopBits = stop == 2 ? 2 : (stop == 1 ? 0 : 1);
     return 1;
 }
