@@ -135,6 +135,7 @@ namespace GPS_Viewer
                     }
                 }
             }
+            sr.Close();
             Stop();
         }   
     }

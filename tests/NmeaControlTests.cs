@@ -108,6 +108,29 @@ namespace GPS_Viewer.Tests
         }
 
         [Test]
+        public void save_after_a_replay_records_into_the_replayed_file()
+        {
+            string[] lines = File.ReadAllLines(Receiver.Sample);
+            File.WriteAllLines(path, new string[] { lines[0], lines[6] });
+            Frm_Main main = open_with(NMEA_CONTROL_MODE.PLAY, path);
+            try
+            {
+                Frm_NMEA_Control control = main.frm_nmea_save;
+                Ui.click(control, "btn_go_4x");
+                Assert.IsTrue(Ui.wait_until(() => Ui.field<Panel>(main, "panel_device").Enabled, 5000), "replay did not end");
+                Ui.field<RadioButton>(control, "radio_save").Checked = true;
+                Ui.click(control, "btn_go");
+                byte[] line = System.Text.Encoding.ASCII.GetBytes(lines[1] + "\r\n");
+                control.NMEA_Received(new GPS_NMEA(line, line.Length));
+                Assert.AreEqual(lines[1] + "\r\n", File.ReadAllText(path));
+            }
+            finally
+            {
+                Ui.close_main(main);
+            }
+        }
+
+        [Test]
         public void go_after_pause_resumes_a_single_replay()
         {
             string[] lines = File.ReadAllLines(Receiver.Sample);
