@@ -106,10 +106,10 @@ namespace GPS_Viewer
             }
             else if (e.mode == NMEA_CONTROL_MODE.PLAY)
             {
-                // Playback replaces the live stream, so the serial session is stopped and the
-                // device and command panels are locked.
+                // Playback replaces the live stream, so the serial session is disconnected as the
+                // Connect button does, and the device and command panels are locked.
                 if (gps.isOnLine)
-                    gps.end_online();
+                    btn_connect_Click(this, new EventArgs());
 
                 panel_device.Enabled = false;
                 panel_command.Enabled = false;
@@ -260,6 +260,8 @@ namespace GPS_Viewer
             strFormat.LineAlignment = StringAlignment.Center;
 
             gc.DrawString(label, font, white_brush, rect, strFormat);
+            font.Dispose();
+            strFormat.Dispose();
         }
 
         private void draw_gl_satellite(Graphics gc, int cx, int cy, GPS_SATE sate)
@@ -279,6 +281,8 @@ namespace GPS_Viewer
             strFormat.LineAlignment = StringAlignment.Center;
 
             gc.DrawString(label, font, white_brush, rect, strFormat);
+            font.Dispose();
+            strFormat.Dispose();
         }
 
         private void pic_radar_Paint(object sender, PaintEventArgs e)
@@ -366,10 +370,12 @@ namespace GPS_Viewer
                 strFormat.Alignment = StringAlignment.Center;
                 strFormat.LineAlignment = StringAlignment.Center;
                 gc.DrawString(label, snr_font, white_brush, text_rect, strFormat);
+                strFormat.Dispose();
             }
 
             string prn = sate.prn.ToString();
             SizeF prn_size = gc.MeasureString(prn, snr_font);
+            snr_font.Dispose();
             int cx = dx + bar_width / 2;
             // The PRN circle sits just below the baseline dy, offset by one text height, so it is
             // drawn under the bar.
@@ -407,10 +413,12 @@ namespace GPS_Viewer
                 strFormat.Alignment = StringAlignment.Center;
                 strFormat.LineAlignment = StringAlignment.Center;
                 gc.DrawString(label, snr_font, white_brush, text_rect, strFormat);
+                strFormat.Dispose();
             }
 
             string prn = sate.prn.ToString();
             SizeF prn_size = gc.MeasureString(prn, snr_font);
+            snr_font.Dispose();
             int cx = dx + bar_width / 2;
             int cy = (int)(dy + prn_size.Height);
             draw_gl_satellite(gc, cx, cy, sate);
@@ -476,6 +484,8 @@ namespace GPS_Viewer
             strFormat.Alignment = StringAlignment.Center;
             strFormat.LineAlignment = StringAlignment.Center;
             gc.DrawString(label, label_font, white_brush, rect, strFormat);
+            label_font.Dispose();
+            strFormat.Dispose();
         }
 
         private void draw_one_row(Graphics gc,  int dy, string label, string text)
@@ -493,6 +503,7 @@ namespace GPS_Viewer
             GraphicsPath label_path = RoundedRectangle.Create(0 + dx, dy, label_width, label_height, 4);
             Rectangle label_rect = new Rectangle(0 + dx, dy, label_width, label_height);
             draw_LinearGradientLabel(gc, label, label_rect, label_path);
+            label_path.Dispose();
 
              Rectangle text_rect = new Rectangle(2 * dx + label_width, dy, text_width, text_height);
             Font text_font = new Font("Arial", 8);
@@ -502,6 +513,8 @@ namespace GPS_Viewer
             SolidBrush text_brush = new SolidBrush(text_color);
              gc.DrawString(text, text_font, text_brush, text_rect, strFormat);
              text_brush.Dispose();
+            text_font.Dispose();
+            strFormat.Dispose();
         }
 
         private void draw_one_row(Graphics gc, int dx, int dy, string label, string text)
@@ -512,6 +525,7 @@ namespace GPS_Viewer
             GraphicsPath label_path = RoundedRectangle.Create(dx, dy, label_width, label_height, 4);
             Rectangle label_rect = new Rectangle(dx, dy, label_width, label_height);
             draw_LinearGradientLabel(gc, label, label_rect, label_path);
+            label_path.Dispose();
 
             Rectangle text_rect = new Rectangle(dx + label_width, dy, text_width, text_height);
             Font text_font = new Font("Arial", 8);
@@ -519,6 +533,8 @@ namespace GPS_Viewer
             strFormat.Alignment = StringAlignment.Center;
             strFormat.LineAlignment = StringAlignment.Center;
             gc.DrawString(text, text_font, white_brush, text_rect, strFormat);
+            text_font.Dispose();
+            strFormat.Dispose();
         }
 
         private void pic_info_Paint(object sender, PaintEventArgs e)
@@ -894,9 +910,9 @@ namespace GPS_Viewer
             proc.StartInfo.FileName = "ROMPatchApplication.exe";
             proc.StartInfo.Arguments = config_filename;
             proc.Start();
-            // A short pause so the tool can create its window before MoveWindow is called on its
-            // handle.
-            Thread.Sleep(50);
+            // Waits until the tool has created its window and is idle before MoveWindow is called
+            // on its handle.
+            proc.WaitForInputIdle();
 
             Rectangle rect = this.RectangleToScreen(this.ClientRectangle);
             // The tool window is placed over the client area of this form.

@@ -181,15 +181,17 @@ namespace GPS_Viewer {
         }
 
         /// <summary>
-        /// Only cold start opens a closed port itself. The hot, warm and factory reset paths write
-        /// to the port in whatever state it is in.
+        /// Only cold start opens a closed port itself, and returns UART_FAIL when it cannot. The
+        /// hot, warm and factory reset paths write to the port in whatever state it is in.
         /// </summary>
         public GPS_RESPONSE cold_start() {
             GPS_RESPONSE response = GPS_RESPONSE.NONE;
             if (!this.isOpen) {
-                this.open();
-                response = this.cmd_cold_start();
-                this.close();
+                response = this.open();
+                if (response == GPS_RESPONSE.UART_OK) {
+                    response = this.cmd_cold_start();
+                    this.close();
+                }
             } else {
                 response = this.cmd_cold_start();
             }

@@ -215,9 +215,9 @@ namespace GPS_Viewer
 			ctoCommPort=new COMMTIMEOUTS(); 
 			// GetCommTimeouts
 			GetCommTimeouts(hComm, ref ctoCommPort);
-			// MaxValue interval with zero total timeouts makes ReadFile return at once with what
-			// is already queued, possibly zero bytes.
-			ctoCommPort.ReadIntervalTimeout = Int32.MaxValue; 
+			// An all-ones (MAXDWORD) interval with zero total timeouts makes ReadFile return at
+			// once with what is already queued, possibly zero bytes.
+			ctoCommPort.ReadIntervalTimeout = -1; 
 			ctoCommPort.ReadTotalTimeoutConstant = 0; 
 			ctoCommPort.ReadTotalTimeoutMultiplier = 0; 
 			ctoCommPort.WriteTotalTimeoutMultiplier = 0; 

@@ -4,12 +4,15 @@
  * GPS_Viewer.exe.config maps kernel32.dll here. The structs follow the layouts RS232.cs
  * declares. Handles are the tty's file descriptors; functions answer 1 (TRUE) or 0 (FALSE).
  */
+#include <errno.h>
 #include <fcntl.h>
+#include <poll.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <string.h>
 #include <sys/ioctl.h>
 #include <termios.h>
+#include <time.h>
 #include <unistd.h>
 
 typedef struct {
@@ -37,7 +40,13 @@ typedef struct {
 #define PURGE_TXCLEAR 0x0004
 #define PURGE_RXCLEAR 0x0008
 
-static int valid(int h) { return fcntl(h, F_GETFD) != -1; }
+#define MAX_HANDLES 1024
+#define MAXDWORD -1
+
+/* The timeouts set on each handle; a new handle starts with none set, all zero. */
+static COMMTIMEOUTS timeouts[MAX_HANDLES];
+
+static int valid(int h) { return h >= 0 && h < MAX_HANDLES && fcntl(h, F_GETFD) != -1; }
 
 /* Opens the path after the "\\.\" device prefix; -1 when it can't be opened. */
 int CreateFile(const char *name, uint32_t access, int share, int security, int disposition,
@@ -51,21 +60,29 @@ int CreateFile(const char *name, uint32_t access, int share, int security, int d
     if (fd < 0)
         return -1;
     fcntl(fd, F_SETFL, fcntl(fd, F_GETFL) & ~O_NONBLOCK);
+    if (fd < MAX_HANDLES)
+        memset(&timeouts[fd], 0, sizeof(COMMTIMEOUTS));
     return fd;
 }
 
 /* A tty's queues have a fixed size under Linux. */
 int SetupComm(int h, int in_queue, int out_queue) { return valid(h); }
 
-/* ReadFile always returns at once with what is queued, which is what RS232 sets. */
 int GetCommTimeouts(int h, COMMTIMEOUTS *t)
 {
-    memset(t, 0, sizeof(*t));
-    t->ReadIntervalTimeout = INT32_MAX;
-    return valid(h);
+    if (!valid(h))
+        return 0;
+    *t = timeouts[h];
+    return 1;
 }
 
-int SetCommTimeouts(int h, COMMTIMEOUTS *t) { return valid(h); }
+int SetCommTimeouts(int h, COMMTIMEOUTS *t)
+{
+    if (!valid(h))
+        return 0;
+    timeouts[h] = *t;
+    return 1;
+}
 
 /* Reads "baud=4800 parity=N data=8 stop=1" into the DCB. */
 int BuildCommDCB(const char *def, DCB *dcb)
@@ -139,19 +156,55 @@ int PurgeComm(int h, uint32_t flags)
     return ok;
 }
 
-/* Returns at once with at most what is queued, possibly nothing. */
+static long now_ms(void)
+{
+    struct timespec ts;
+    clock_gettime(CLOCK_MONOTONIC, &ts);
+    return ts.tv_sec * 1000L + ts.tv_nsec / 1000000;
+}
+
+/* As the handle's timeouts say: a MAXDWORD interval with zero totals returns at once with at
+ * most what is queued, possibly nothing. Otherwise it waits for count bytes, for no longer than
+ * multiplier * count + constant ms when that is nonzero, and once a byte has come for no longer
+ * than a nonzero interval between bytes. */
 int ReadFile(int h, uint8_t *buf, int count, int *read_count, void *overlapped)
 {
     int queued = 0;
     *read_count = 0;
-    if (ioctl(h, FIONREAD, &queued) != 0)
+    if (!valid(h))
         return 0;
-    if (queued == 0)
+    COMMTIMEOUTS t = timeouts[h];
+    if (t.ReadIntervalTimeout == MAXDWORD && t.ReadTotalTimeoutMultiplier == 0 &&
+        t.ReadTotalTimeoutConstant == 0) {
+        if (ioctl(h, FIONREAD, &queued) != 0)
+            return 0;
+        if (queued == 0)
+            return 1;
+        ssize_t n = read(h, buf, queued < count ? queued : count);
+        if (n < 0)
+            return 0;
+        *read_count = (int)n;
         return 1;
-    ssize_t n = read(h, buf, queued < count ? queued : count);
-    if (n < 0)
-        return 0;
-    *read_count = (int)n;
+    }
+    long total = (long)t.ReadTotalTimeoutMultiplier * count + t.ReadTotalTimeoutConstant;
+    long end = now_ms() + total;
+    while (*read_count < count) {
+        long wait = total > 0 ? end - now_ms() : -1;
+        if (total > 0 && wait <= 0)
+            break;
+        if (*read_count > 0 && t.ReadIntervalTimeout > 0 && (wait < 0 || t.ReadIntervalTimeout < wait))
+            wait = t.ReadIntervalTimeout;
+        struct pollfd p = {h, POLLIN, 0};
+        int ready = poll(&p, 1, (int)wait);
+        if (ready < 0 && errno == EINTR)
+            continue;
+        if (ready == 0)
+            break;
+        ssize_t n = ready < 0 ? -1 : read(h, buf + *read_count, count - *read_count);
+        if (n <= 0)
+            return 0;
+        *read_count += (int)n;
+    }
     return 1;
 }
 

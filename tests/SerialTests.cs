@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using NUnit.Framework;
 
@@ -155,6 +156,33 @@ namespace GPS_Viewer.Tests
             finally
             {
                 File.Delete(junk);
+            }
+        }
+
+        [Test]
+        public void read_port_returns_at_once_with_what_is_queued()
+        {
+            using (Receiver gps = new Receiver(PORT))
+            {
+                RS232 port = new RS232();
+                Assert.IsTrue(port.OpenPort(PORT, 4800, 0, 8, 1));
+                try
+                {
+                    Assert.IsTrue(Ui.wait_until(() => port.BytesToRead > 100, 3000));
+                    // Far more than the receiver sends in the time allowed.
+                    byte[] buf = new byte[8192];
+                    bool read = false;
+                    Thread reader = new Thread(() => read = port.ReadPort(buf.Length, ref buf));
+                    reader.IsBackground = true;
+                    reader.Start();
+                    Assert.IsTrue(reader.Join(2000), "ReadPort waited for more than was queued");
+                    Assert.IsTrue(read);
+                    StringAssert.Contains("$GP", Encoding.ASCII.GetString(buf));
+                }
+                finally
+                {
+                    port.ClosePort();
+                }
             }
         }
 
