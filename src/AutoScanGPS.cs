@@ -127,18 +127,15 @@ namespace GPS_Viewer
             try
             {
                 int i;
-                port_entry pe;
                 Thread pThrd;
 
                 /* create thread for parallel scanes. */
                 for (i = 0; i < port_count; i++ )
                 {
-                    pe = new port_entry();
-                    port_results[i] = pe;
+                    port_results[i] = new port_entry();
                     port_results[i].com = com_ports[i];
 
-                    System.Threading.ParameterizedThreadStart pts = new System.Threading.ParameterizedThreadStart(Scan_one_port);
-                    pThrd = new Thread(pts);
+                    pThrd = new Thread(new ParameterizedThreadStart(Scan_one_port));
 
                     scan_thread[i] = pThrd;
 
@@ -201,7 +198,7 @@ namespace GPS_Viewer
             }
             catch (Exception e)
             {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
             }
         }
     }

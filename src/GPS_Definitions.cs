@@ -110,7 +110,6 @@ namespace GPS_Viewer
     }
 
     public delegate void ModeChangedEventHandler(object sender, NMEAControlEventArgs e);
-    public delegate void ParameterizedThreadStart(object obj);
     public delegate void UpdateNMEAEventHandler(object sender, GPSNMEAEventArgs e);
     public delegate void UpdatePositionEventHandler(object sender, GPSLocationEventArgs e);
     public delegate void UpdateSatellitesEventHandler(object sender, GPSSatellitesEventArgs e);
