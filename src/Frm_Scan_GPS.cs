@@ -92,7 +92,7 @@ namespace GPS_Viewer
             }
             catch (Exception error)
             {
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
         private void backgroundScanGPS_DoWork(object sender, DoWorkEventArgs e)
@@ -106,7 +106,7 @@ namespace GPS_Viewer
             {
                 // This handler runs on the worker thread, so the message box is shown from that
                 // thread.
-                MessageBox.Show(error.Message.ToString());
+                MessageBox.Show(error.Message);
             }
         }
 

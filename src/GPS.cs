@@ -104,7 +104,7 @@ namespace GPS_Viewer {
                 }
                 return rd_len;
             } catch (Exception e) {
-                Console.WriteLine(e.Message.ToString());
+                Console.WriteLine(e.Message);
             }
             return 0;
         }
@@ -199,21 +199,15 @@ namespace GPS_Viewer {
         }
 
         public GPS_RESPONSE hot_start() {
-            GPS_RESPONSE response = GPS_RESPONSE.NONE;
-            response = this.cmd_hot_start();
-            return response;
+            return this.cmd_hot_start();
         }
 
         public GPS_RESPONSE warm_start() {
-            GPS_RESPONSE response = GPS_RESPONSE.NONE;
-            response = this.cmd_warm_start();
-            return response;
+            return this.cmd_warm_start();
         }
 
         public GPS_RESPONSE factory_reset() {
-            GPS_RESPONSE response = GPS_RESPONSE.NONE;
-            response = this.cmd_factory_reset();
-            return response;
+            return this.cmd_factory_reset();
         }
 
         /// <summary>
@@ -269,14 +263,14 @@ namespace GPS_Viewer {
         /// is neither CSR nor ST.
         /// </summary>
         GPS_RESPONSE cmd_cold_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
+            if (global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 //csr
                 string CSR_COLD_CMD = "$PSRF104,0,0,0,75000,0,0,12,4"; //Send Command for COLD start
                 byte[] pkt = this.cmd_package(CSR_COLD_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
 
                 return GPS_RESPONSE.ACK;
-            } else if (@global.SWCFG_GPS_IC == GPS_IC.ST) {
+            } else if (global.SWCFG_GPS_IC == GPS_IC.ST) {
                 //st
                 string ST_COLD_CMD = "$PSTMCOLD,E"; //Send Command for COLD start
                 byte[] pkt = this.st_cmd_package(ST_COLD_CMD);
@@ -288,13 +282,13 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_hot_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
+            if (global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 //csr
                 string CSR_HOT_CMD = "$PSRF104,0,0,0,75000,0,0,12,1"; //Send Command for HOT start
                 byte[] pkt = this.cmd_package(CSR_HOT_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
                 return GPS_RESPONSE.ACK;
-            } else if (@global.SWCFG_GPS_IC == GPS_IC.ST) {
+            } else if (global.SWCFG_GPS_IC == GPS_IC.ST) {
                 //st
                 string ST_HOT_CMD = "$PSTMHOT"; //Send Command for HOT start
                 byte[] pkt = this.st_cmd_package(ST_HOT_CMD);
@@ -305,12 +299,12 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_warm_start() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
+            if (global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
                 string CSR_WARM_CMD = "$PSRF104,0,0,0,75000,0,0,12,2"; //Send Command for WARM start
                 byte[] pkt = this.cmd_package(CSR_WARM_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
                 return GPS_RESPONSE.ACK;
-            } else if (@global.SWCFG_GPS_IC == GPS_IC.ST) {
+            } else if (global.SWCFG_GPS_IC == GPS_IC.ST) {
                 string ST_WARM_CMD = "$PSTMWARM"; //Send Command for WARM start
                 byte[] pkt = this.st_cmd_package(ST_WARM_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
@@ -320,14 +314,14 @@ namespace GPS_Viewer {
         }
 
         GPS_RESPONSE cmd_factory_reset() {
-            if (@global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
-                string CSR_WARM_CMD = "$PSRF104,0,0,0,75000,0,0,12,8"; //Send Command for factory reset
-                byte[] pkt = this.cmd_package(CSR_WARM_CMD);
+            if (global.SWCFG_GPS_IC == GPS_IC.CSR_SIRF) {
+                string CSR_FACTORY_RESET_CMD = "$PSRF104,0,0,0,75000,0,0,12,8"; //Send Command for factory reset
+                byte[] pkt = this.cmd_package(CSR_FACTORY_RESET_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
                 return GPS_RESPONSE.ACK;
-            } else if (@global.SWCFG_GPS_IC == GPS_IC.ST) {
-                string ST_WARM_CMD = "$PSTMRESTOREPAR"; //Send Command for factory reset
-                byte[] pkt = this.st_cmd_package(ST_WARM_CMD);
+            } else if (global.SWCFG_GPS_IC == GPS_IC.ST) {
+                string ST_FACTORY_RESET_CMD = "$PSTMRESTOREPAR"; //Send Command for factory reset
+                byte[] pkt = this.st_cmd_package(ST_FACTORY_RESET_CMD);
                 this.rs232.Write(pkt, 0, pkt.Length);
                 return GPS_RESPONSE.ACK;
             }

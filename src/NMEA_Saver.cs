@@ -29,8 +29,8 @@ namespace GPS_Viewer
             // Sizes under 1024 bytes print as whole bytes. Larger sizes are divided by 1024, so
             // 1536 bytes prints "1.50 kbs".
             if (_length < 1024) return string.Format("{0} bytes", _length);
-            double it = (double)_length / (double)1024;
-            return string.Format("{0:F2} kbs", it);
+            double kb = _length / 1024.0;
+            return string.Format("{0:F2} kbs", kb);
         }
         public bool save(GPS_NMEA nmea)
         {

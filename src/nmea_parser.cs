@@ -14,7 +14,7 @@ namespace GPS_Viewer
         /// <summary>
         /// Knots to km/h factor, used only for the RMC speed field.
         /// </summary>
-        const double NMEA_TUD_KNOTS = 1.852;        // 1 knot (nautical mile/hour) = 1.852 km/hour
+        const double NMEA_KNOTS_TO_KMH = 1.852;        // 1 knot (nautical mile/hour) = 1.852 km/hour
 
         public NMEA_Parser()
         {
@@ -117,7 +117,7 @@ namespace GPS_Viewer
             double minute;
             int degree = (int)(data_double / 100.0);
             minute = (data_double - degree * 100);
-            return (double)(degree + ((double)minute / 60));
+            return degree + minute / 60;
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace GPS_Viewer
         {
             location.has_speed = true;
             // The RMC speed field is in knots, so 10 knots is stored as 18.52 km/h.
-            location.speed = (float)(NMEA_TUD_KNOTS * Parse_Float(s));
+            location.speed = (float)(NMEA_KNOTS_TO_KMH * Parse_Float(s));
         }
 
         /// <summary>
@@ -444,15 +444,15 @@ namespace GPS_Viewer
                     sate.prn = Parse_Int(words[4 + i * 4]);
                     if (words[4 + i * 4 + 1].Trim() != "")
                     {
-                        sate.elev = (int)Parse_Int(words[4 + i * 4 + 1]);
+                        sate.elev = Parse_Int(words[4 + i * 4 + 1]);
                     }
                     if (words[4 + i * 4 + 2].Trim() != "")
                     {
-                        sate.azimuth = (int)Parse_Int(words[4 + i * 4 + 2]);
+                        sate.azimuth = Parse_Int(words[4 + i * 4 + 2]);
                     }
                     if (words[4 + i * 4 + 3].Trim() != "")
                     {
-                        sate.snr = (int)Parse_Int(words[4 + i * 4 + 3]);
+                        sate.snr = Parse_Int(words[4 + i * 4 + 3]);
                     }
                     sates.sates.Add(sate);
                 }
