@@ -35,13 +35,13 @@ namespace GPS_Viewer {
 
         private void reload_baudrate() {
             int idx;
-            int[] baudrate_index = { 4800, 9600, 38400, 115200 };
+            int[] baudrates = { 4800, 9600, 38400, 115200 };
 
 
             cbo_new_baudrate.Items.Clear();
 
             idx = -1;
-            foreach (int baudrate in baudrate_index) {
+            foreach (int baudrate in baudrates) {
                 cbo_new_baudrate.Items.Add(baudrate.ToString());
 
                 if (Properties.Settings.Default.ROM_NewBaudrate == baudrate)

@@ -446,28 +446,28 @@ namespace GPS_Viewer
                 gc.DrawLine(light_gray_pen, 0, k * bar_width, rect.Width, k * bar_width);
 
             //  (2) draw GPS satellites
-            List<GPS_SATE> sates = _gp_sates.sates;
-            for (int i = 0; i < sates.Count; i++)
+            List<GPS_SATE> gp_sates = _gp_sates.sates;
+            for (int i = 0; i < gp_sates.Count; i++)
             {
                 // Each slot is 18 px wide (16 px bar plus 2 px gap), starting at x = 2. That gives
                 // slots at 2, 20, 38 and so on. The 440 px box holds 24 slots.
                 int dx = ddx + nCount*(dx_step + ddx);
                 int dy = bar_limit;
 
-                draw_gp_satellite_bar(gc, dx, dy, dx_step, bar_limit, sates[i]);
+                draw_gp_satellite_bar(gc, dx, dy, dx_step, bar_limit, gp_sates[i]);
 
                 nCount++;
             }
 
             //  (3) draw GLONASS satellites
-            List<GPS_SATE> sates1 = _gl_sates.sates;
+            List<GPS_SATE> gl_sates = _gl_sates.sates;
             // nCount is not reset, so the GLONASS bars continue to the right of the last GPS bar.
-            for (int i = 0; i < sates1.Count; i++)
+            for (int i = 0; i < gl_sates.Count; i++)
             {
                 int dx = ddx + nCount * (dx_step + ddx);
                 int dy = bar_limit;
 
-                draw_gl_satellite_bar(gc, dx, dy, dx_step, bar_limit, sates1[i]);
+                draw_gl_satellite_bar(gc, dx, dy, dx_step, bar_limit, gl_sates[i]);
 
                 nCount++;
             }
@@ -545,7 +545,7 @@ namespace GPS_Viewer
 
             int label_height = 15;
 
-            int row_height = 3;
+            int row_y = 3;
             // For the 250 px info box this is 125 px, so paired rows put the second field at x =
             // 125.
             int col_width = rect.Width / 2;
@@ -555,27 +555,27 @@ namespace GPS_Viewer
 
             // Rows are 18 px apart (15 px label plus a 3 px gap), starting at y = 3. That puts
             // rows at 3, 21, 39 and so on.
-            draw_one_row(gc, row_height, "Fixed Mode", location.ToString(), location.Fixed ? Color.Blue : Color.Red);
-            row_height += 3 + label_height;
-            draw_one_row(gc, row_height, "DateTime", (location.has_date) ? gps_function.DateTime2string(location.utc) : "");
-            row_height += 3 + label_height;
-            draw_one_row(gc, row_height, "Latitude",  (location.has_location) ? gps_function.Conv_Lat(location.lla.lat ) : "");
-            row_height += 3 + label_height;
-            draw_one_row(gc, row_height, "Longitude",  (location.has_location) ? gps_function.Conv_Lon(location.lla.lon) :"");
-            row_height += 3 + label_height;
-            draw_one_row(gc, row_height, "Altitude",  (location.has_altitude) ? gps_function.Conv_Alt(location.lla.alt, false) : "");
-            row_height += 3 + label_height;
+            draw_one_row(gc, row_y, "Fixed Mode", location.ToString(), location.Fixed ? Color.Blue : Color.Red);
+            row_y += 3 + label_height;
+            draw_one_row(gc, row_y, "DateTime", (location.has_date) ? gps_function.DateTime2string(location.utc) : "");
+            row_y += 3 + label_height;
+            draw_one_row(gc, row_y, "Latitude",  (location.has_location) ? gps_function.Conv_Lat(location.lla.lat ) : "");
+            row_y += 3 + label_height;
+            draw_one_row(gc, row_y, "Longitude",  (location.has_location) ? gps_function.Conv_Lon(location.lla.lon) :"");
+            row_y += 3 + label_height;
+            draw_one_row(gc, row_y, "Altitude",  (location.has_altitude) ? gps_function.Conv_Alt(location.lla.alt, false) : "");
+            row_y += 3 + label_height;
             // The two-column rows use the narrower overload: a 40 px label and 50 px text, which
             // fits within 125 px.
-            draw_one_row(gc, 0, row_height, "Speed", (location.has_speed) ? gps_function.Conv_Speed(location.speed, false) : "");
-            draw_one_row(gc, col_width, row_height, "Course", (location.has_course) ? location.course.ToString("F1") : "");
-            row_height += 3 + label_height;
-            draw_one_row(gc, 0, row_height, "HDOP", (location.has_hdop) ? location.hdop.ToString("F1") : "");
-            draw_one_row(gc, col_width, row_height, "VDOP", (location.has_vdop) ? location.vdop.ToString("F1") : "");
-            row_height += 3 + label_height;
-            draw_one_row(gc, 0, row_height, "PDOP", (location.has_pdop) ? location.pdop.ToString("F1") : "");
+            draw_one_row(gc, 0, row_y, "Speed", (location.has_speed) ? gps_function.Conv_Speed(location.speed, false) : "");
+            draw_one_row(gc, col_width, row_y, "Course", (location.has_course) ? location.course.ToString("F1") : "");
+            row_y += 3 + label_height;
+            draw_one_row(gc, 0, row_y, "HDOP", (location.has_hdop) ? location.hdop.ToString("F1") : "");
+            draw_one_row(gc, col_width, row_y, "VDOP", (location.has_vdop) ? location.vdop.ToString("F1") : "");
+            row_y += 3 + label_height;
+            draw_one_row(gc, 0, row_y, "PDOP", (location.has_pdop) ? location.pdop.ToString("F1") : "");
             // TTFF is the number of seconds counted by timer_1s, not a value from the receiver.
-            draw_one_row(gc, col_width, row_height, "TTFF", ttff.ToString());
+            draw_one_row(gc, col_width, row_y, "TTFF", ttff.ToString());
         }
 
         private void com_baudrate_enable(bool enable)

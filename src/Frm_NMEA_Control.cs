@@ -239,7 +239,7 @@ namespace GPS_Viewer
             _parent.NMEAChangedHandler(sender, e);
         }
 
-        private void Refresh_Stop_Sate()
+        private void Refresh_Stop_State()
         {
             btn_go.Enabled = true;
             btn_pause.Enabled = false;
@@ -255,7 +255,7 @@ namespace GPS_Viewer
         {
             // Stoped may be raised off the UI thread, so the control updates are marshalled
             // through Invoke. This throws if the window handle does not exist.
-            this.Invoke(new RefreshStopDelegate(Refresh_Stop_Sate));
+            this.Invoke(new RefreshStopDelegate(Refresh_Stop_State));
         }
 
         private void radio_save_CheckedChanged(object sender, EventArgs e)

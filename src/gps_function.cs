@@ -185,7 +185,7 @@ namespace GPS_Viewer {
             int offset_b,
             int len) {
 
-            Boolean result = false; ;
+            Boolean result = false;
 
             if (a.Length < len)
                 return result;
@@ -252,7 +252,7 @@ namespace GPS_Viewer {
             short i;
             int total_day, num_year, num_day, num_leap_year, sec_of_day;
 
-            double ls, leap_sec_d;
+            double ls, frac_sec;
             int fs;
 
             // wn * 604800 is evaluated in int, so wn must stay at or below 3550 to avoid overflow
@@ -261,11 +261,11 @@ namespace GPS_Viewer {
 
             // The fractional second is split off here and added back into sec at the end.
             fs = (int)ls;
-            leap_sec_d = ls - fs;
+            frac_sec = ls - fs;
 
             total_day = fs / 86400;
 
-            sec_of_day = fs - (int)total_day * 24 * 3600;
+            sec_of_day = fs - total_day * 24 * 3600;
 
             // Adding 5 days moves the count from 6 January back to 1 January 1980. This first
             // leap-year count is only an estimate used to find num_year, and 60 is the number of
@@ -277,7 +277,7 @@ namespace GPS_Viewer {
             num_leap_year = (num_year + 3) / 4;     // No of leap year from 1980
             num_day = total_day + 5 - num_year * YEARTOTALDAY - num_leap_year;  // No of day for year
 
-            utc_time_p.year = (int)(UTCSTART + num_year);
+            utc_time_p.year = UTCSTART + num_year;
 
             // Divisibility by 4 alone decides leap years, which holds for 1901 through 2099.
             if ((utc_time_p.year & 0x03) == 0) {
@@ -296,17 +296,17 @@ namespace GPS_Viewer {
 
             utc_time_p.month = i;
 
-            utc_time_p.hour = (int)sec_of_day / 3600;
+            utc_time_p.hour = sec_of_day / 3600;
 
             if (utc_time_p.hour > 23)
                 utc_time_p.hour = 23;
 
-            utc_time_p.minute = (int)(sec_of_day - utc_time_p.hour * 3600) / 60;
+            utc_time_p.minute = (sec_of_day - utc_time_p.hour * 3600) / 60;
 
             if (utc_time_p.minute > 59)
                 utc_time_p.minute = 59;
 
-            utc_time_p.sec = sec_of_day - utc_time_p.hour * 3600 - utc_time_p.minute * 60 + leap_sec_d;
+            utc_time_p.sec = sec_of_day - utc_time_p.hour * 3600 - utc_time_p.minute * 60 + frac_sec;
         }
 
         /// <summary>
@@ -354,14 +354,14 @@ namespace GPS_Viewer {
 
             int num_year;
             int num_leap_year;
-            double tow_ms;
+            double tow_sec;
 
             num_year = (utc.year - 1980);
             num_leap_year = (num_year + 3) / 4;
             // The integer terms are summed in int before utc.sec turns the expression into double.
             // The total must therefore fit in an int, which holds through 2047.
             if ((utc.year & 0x03) == 0)  // leap year 
-                tow_ms =
+                tow_sec =
                     num_leap_year * SEC_OF_LY +
                     (num_year - num_leap_year) * SEC_OF_YEAR +
                     (days_utl_month_ly[utc.month - 1] + utc.day - 1) * 86400 +
@@ -370,7 +370,7 @@ namespace GPS_Viewer {
                     (utc.sec) +
                     DEFAULT_GPSUTCOFFSET - 86400 * 5;
             else
-                tow_ms =
+                tow_sec =
                     num_leap_year * SEC_OF_LY +
                     (num_year - num_leap_year) * SEC_OF_YEAR +
                     (days_utl_month[utc.month - 1] + utc.day - 1) * 86400 +
@@ -379,16 +379,16 @@ namespace GPS_Viewer {
                     (utc.sec) +
                     DEFAULT_GPSUTCOFFSET - 86400 * 5;
 
-            return tow_ms;
+            return tow_sec;
         }
 
         public static void UTC_convert_utc_to_gps_time(UTC_T utc, ref ushort wn, ref double tow) {
-            double tow_ms;
+            double tow_sec;
 
-            tow_ms = gps_function.UTC_convert_utc_to_tow(utc);
+            tow_sec = gps_function.UTC_convert_utc_to_tow(utc);
             // Truncating the quotient gives the week, and the remainder becomes tow.
-            wn = (ushort)(tow_ms / 604800.0);
-            tow = tow_ms - wn * 604800;
+            wn = (ushort)(tow_sec / 604800.0);
+            tow = tow_sec - wn * 604800;
         }
 
         /// <summary>
@@ -637,11 +637,11 @@ namespace GPS_Viewer {
         /// </summary>
         public static string Conv_Degree(double v) {
             StringBuilder str = new StringBuilder();
-            int degree, minute, second, millionsecond, minsec;
-            int _version = Properties.Settings.Default.DegreeUint;
+            int degree, minute, second, hundredth, minsec;
+            int degree_unit = Properties.Settings.Default.DegreeUint;
             double tmp2;
 
-            switch (_version) {
+            switch (degree_unit) {
                 case 0:
                     str.AppendFormat("{0:F6}°", v);
 
@@ -652,10 +652,10 @@ namespace GPS_Viewer {
                     tmp2 = ((v - degree) * 60.0 - minute) * 60.0;
 
                     second = (int)tmp2;
-                    millionsecond = (int)((tmp2 - second) * 100.0);
+                    hundredth = (int)((tmp2 - second) * 100.0);
 
                     // Example: 121.5 becomes 121° 30' 00.00" with the culture's decimal separator.
-                    str.AppendFormat("{0}° {1:D2}' {2:D2}{3}{4:D2}\"", degree, minute, second, get_dot_string(), millionsecond);
+                    str.AppendFormat("{0}° {1:D2}' {2:D2}{3}{4:D2}\"", degree, minute, second, get_dot_string(), hundredth);
 
                     break;
                 case 2:
@@ -803,26 +803,26 @@ namespace GPS_Viewer {
         /// The point is a literal dot, unlike the culture-dependent display strings. Example: 121.5
         /// gives 12130.0000.
         /// </summary>
-        public static string Lon2NMEAString(double lat) {
+        public static string Lon2NMEAString(double lon) {
             StringBuilder str = new StringBuilder();
-            int lat_i, lat_r;
-            double lat_f, lat_d;
+            int lon_i, lon_r;
+            double lon_f, lon_d;
 
-            lat = Math.Abs(lat);
+            lon = Math.Abs(lon);
 
             //
             // DDd.dddd  ->  DDMM.MMMM
             //
 
-            lat_i = (int)(lat);
-            lat_f = (double)((lat - lat_i) * 60.0);
+            lon_i = (int)lon;
+            lon_f = (lon - lon_i) * 60.0;
 
-            lat_d = (double)((double)100 * (double)lat_i + lat_f);
-            lat_i = (int)lat_d;
+            lon_d = 100.0 * lon_i + lon_f;
+            lon_i = (int)lon_d;
             // Minute fractions beyond four digits are truncated.
-            lat_r = (int)((lat_d - lat_i) * 10000.0);
+            lon_r = (int)((lon_d - lon_i) * 10000.0);
 
-            str.AppendFormat("{0}.{1}", lat_i.ToString("D5"), lat_r.ToString("D4"));
+            str.AppendFormat("{0}.{1}", lon_i.ToString("D5"), lon_r.ToString("D4"));
 
             return str.ToString();
         }
